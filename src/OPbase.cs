@@ -28,6 +28,9 @@ public class OPbase : MonoBehaviour {
 		//initial section
 		_ArrayObjects = new GameObject[ Number ];
 		ErrorCheckOnSample();
+		// Hidden first, so the copies are made inactive and each copy's OPobject Awake runs only
+		// when it is first handed out.
+		Sample.SetActive( false );
 		
 		//get istance and asign methods
 		string name = CheckName();
@@ -49,7 +52,7 @@ public class OPbase : MonoBehaviour {
 				OPobject tn = (OPobject)gmb.GetComponent<OPobject>();
 				tn._scriptPool = this;
 				// These flags must be set before the object's OPobject Awake picks its enter
-				// state, since Awake runs on activation and the object is instantiated active.
+				// state; Awake runs on activation, and the copy of the hidden Sample is inactive.
 				tn.ExtendEnter = true;
 				tn.ExtendendEnterTipe = 1;
 				gmb.SetActive( false );
@@ -81,9 +84,6 @@ public class OPbase : MonoBehaviour {
 		} else {
 			_GS = new OPbaseGetDefaultRigOff( this );
 		}
-		
-		//end section
-		Sample.SetActive( false );
 	}
 	
 	//Methods

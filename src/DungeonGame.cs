@@ -59,13 +59,15 @@ public class DungeonGame : MonoBehaviour, Game {
 			// over frames instead of scanning all pillars at once.
 			for (int i = 0; i < 20; i++) {
 				if (listPillars.Count > 0) {
+					listPillarsCounter %= listPillars.Count;
 					GameObject obj = listPillars[listPillarsCounter % listPillars.Count];
 					listPillarsCounter ++;
 					// Pillars outside the current radius sink and leave the list, so each sinks
-					// only once.
+					// only once; the next pillar then stands at the same index.
 					if (Vector3.Distance(obj.transform.position, Vector3.zero) > currentRange) {
 						Sink(obj);
 						listPillars.Remove(obj);
+						listPillarsCounter --;
 					}
 				}
 			}

@@ -96,6 +96,18 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void ArenaShrinksAndItsOuterPillarsSink() {
+		Manager m = Begin();
+		List<GameObject> pillars = ((DungeonGame) m.CurrentGame).listPillars;
+		List<GameObject> all = new List<GameObject>(pillars);
+		Assert.All(all, p => Assert.True(p.GetComponent<Animation>().isPlaying && p.GetComponent<Animation>().wrapMode == WrapMode.Once));
+		Run(500);
+		Assert.All(pillars, p => Assert.InRange(Vector3.Distance(p.transform.position, Vector3.zero), 0f, 34f));
+		Assert.All(all.FindAll(p => Vector3.Distance(p.transform.position, Vector3.zero) <= 30f), p => Assert.Contains(p, pillars));
+		Assert.True(pillars.Count < all.Count);
+	}
+
+	[Fact]
 	public void CoinTouchedIsScoredAndOneOnStaticGeometryIsNot() {
 		Manager m = Begin();
 		Run(20);

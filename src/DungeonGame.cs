@@ -107,6 +107,7 @@ public class DungeonGame : MonoBehaviour, Game {
 	}
 
 	public void EndGame() {
+		Application.LoadLevel(Application.loadedLevel);
 	}
 
 	void InitPillar() {

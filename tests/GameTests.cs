@@ -167,6 +167,23 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void FourthDeathStartsANewRound() {
+		Manager m = Begin();
+		Run(20);
+		m.Players[3].Coins = 2;
+		Run(150, KeyCode.D, KeyCode.J, KeyCode.RightArrow, KeyCode.Keypad4);
+		Run(150);
+		Manager next = GameObject.Find("manager").GetComponent<Manager>();
+		Assert.NotSame(m, next);
+		for (int i = 0; i < 4; i++) {
+			Assert.Equal(0, next.Players[i].Coins);
+			Assert.True(Avatar(next.Players[i]).GetComponent<Collider>().enabled);
+			Vector3 v = Avatar(next.Players[i]).transform.position;
+			Assert.Equal(new Vector3(i % 2 == 0 ? 25 : -25, 0, i < 2 ? 25 : -25), new Vector3(v.x, 0, v.z));
+		}
+	}
+
+	[Fact]
 	public void TypedKeysRunTheGameF5StartsAgainAndEscapeQuits() {
 		StringWriter output = new StringWriter();
 		Program.Run(new StringReader("50 D\n1 Bogus\n1 F5\n1 Escape\n10\n"), output);

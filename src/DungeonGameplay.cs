@@ -109,9 +109,9 @@ public class DungeonGameplay : MonoBehaviour, Gameplay {
 	public void KeyAction() { if (onLand && jumpTimer < 0f) { isJumpPressed = true; } }
 
 	/// <summary>
-	/// Each call starts another death coroutine; nothing here guards against repeats.
+	/// Starts the death coroutine once; calls while dying are ignored.
 	/// </summary>
-	public void GetDamage(int tipe, int ammount) { StartCoroutine(DeathCoroutine()); }
+	public void GetDamage(int tipe, int ammount) { if (!isDeath) { StartCoroutine(DeathCoroutine()); } }
 	IEnumerator DeathCoroutine() {
 		scriptAudio.DeathPlay();
 		isDeath = true;

@@ -157,12 +157,16 @@ public class GameTests {
 		for (int i = 0; i < 400 && Sprite(p).GetFloat("_X") != 7f; i++) { Host.Frame(KeyCode.D); }
 		Assert.Equal(-8.25f, Avatar(p).transform.position.y, 3);
 		Assert.Equal(1, Playing(m, "Death"));
+		// Lifted as a bounce would, the dying avatar lands on static geometry again: still one death.
+		Avatar(p).transform.position += Vector3.up;
 		Run(50);
 		Assert.Equal(11f, Sprite(p).GetFloat("_X"));
 		Assert.False(Avatar(p).GetComponent<Collider>().enabled);
 		Assert.False(p.currentGameplay.GetLight().enabled);
 		Assert.False(p.currentGameplay.GetBillboard().gameObject.activeSelf);
-		Assert.True(Avatar(m.Players[1]).GetComponent<Collider>().enabled);
+		// Two more deaths make three, which must not end the round.
+		Run(300, KeyCode.J, KeyCode.RightArrow);
+		Assert.True(Avatar(m.Players[3]).GetComponent<Collider>().enabled);
 		Assert.Same(m, GameObject.Find("manager").GetComponent<Manager>());
 	}
 

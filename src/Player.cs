@@ -73,7 +73,7 @@ public class Player : MonoBehaviour {
 		}
 		
 		// The keyboard hint on the player's camera hides after the first key press.
-		if(pressed == true && currentCameraController.isKeyboardTextureActive == true) {
+		if(pressed == true && currentCameraController != null && currentCameraController.isKeyboardTextureActive == true) {
 			currentCameraController.DisablekeyboardTexture();
 		}
 	}

@@ -87,7 +87,7 @@ public class DungeonGameplay : MonoBehaviour, Gameplay {
 
 	void SwitchAnimation(SpriteAnimation a) {
 		// Compares by reference so the animation restarts only on an actual switch.
-		if ((object) currentAnimation != (object) a) {
+		if (currentAnimation != a) {
 			currentAnimation = a;
 			currentAnimation.Start();
 		}

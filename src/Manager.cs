@@ -58,7 +58,7 @@ public class Manager : MonoBehaviour {
 		GameObject game = ((GameObject)Instantiate(Resources.Load("dungeon/dungeonLevel"), Vector3.zero, Quaternion.identity));
 		// The level prefab must carry a DungeonGame with at least four gameplays, one per player
 		// index.
-		CurrentGame = (DungeonGame)game.GetComponent<DungeonGame>();
+		CurrentGame = game.GetComponent<DungeonGame>();
 		//5 -> connection of KeyboardSet -> players
 		BaseKeyboardPlayerConnection();
 		//6 -> connection of CameraController -> players

@@ -49,7 +49,7 @@ public class OPbase : MonoBehaviour {
 				GameObject gmb = (GameObject)Instantiate( Sample, this.transform.position, Quaternion.identity );
 				gmb.name = name;
 				_ArrayObjects[i] = gmb;
-				OPobject tn = (OPobject)gmb.GetComponent<OPobject>();
+				OPobject tn = gmb.GetComponent<OPobject>();
 				tn._scriptPool = this;
 				// These flags must be set before the object's OPobject Awake picks its enter
 				// state; Awake runs on activation, and the copy of the hidden Sample is inactive.
@@ -64,7 +64,7 @@ public class OPbase : MonoBehaviour {
 				GameObject gmb = (GameObject)Instantiate( Sample, this.transform.position, Quaternion.identity );
 				gmb.name = name;
 				_ArrayObjects[i] = gmb;
-				OPobject tn = (OPobject)gmb.GetComponent<OPobject>();
+				OPobject tn = gmb.GetComponent<OPobject>();
 				tn._scriptPool = this;
 				tn.ExtendEnter = true;
 				tn.ExtendendEnterTipe = 2;

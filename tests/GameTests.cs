@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of a round, each on the scene that start/ builds, with frames run and keys held.
+/// What a round does, each part on the scene that start/ builds, with frames run and keys held.
 /// </summary>
 public class GameTests {
 
